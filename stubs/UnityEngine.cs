@@ -7,7 +7,5 @@ namespace UnityEngine
     public class MonoBehaviour
     {
         public static void print(object message) => Console.WriteLine(message);
-
-        public void SendMessage(string methodName) => Console.WriteLine(methodName);
     }
 }

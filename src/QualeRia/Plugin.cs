@@ -103,7 +103,7 @@ namespace QualeRia
             {
                 if (self.standing)
                 {
-                    this.SendMessage("are you sure?");
+                    print("are you sure?");
                 }
             }
         }
