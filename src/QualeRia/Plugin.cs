@@ -98,8 +98,7 @@ namespace QualeRia
         private void Player_ReleaseObject(On.Player.orig_ReleaseObject orig, Player self, int grasp, bool eu)
         {
             orig.Invoke(self, grasp, eu);
-            bool flag = self.slugcatStats.name.value == "QualeRia";
-            if (flag)
+            if (self.slugcatStats.name.value == "QualeRia")
             {
                 if (self.standing)
                 {
@@ -111,8 +110,7 @@ namespace QualeRia
         private void Player_Stun(On.Player.orig_Stun orig, Player self, int st)
         {
             orig.Invoke(self, st);
-            bool flag = self.slugcatStats.name.value == "QualeRia";
-            if (flag)
+            if (self.slugcatStats.name.value == "QualeRia")
             {
                 // A stun under adrenaline is overwritten at once with a zero-length stun. That
                 // call goes through this hook again.
@@ -129,8 +127,7 @@ namespace QualeRia
         private void Player_Die(On.Player.orig_Die orig, Player self)
         {
             orig.Invoke(self);
-            bool flag = self.slugcatStats.name.value == "QualeRia";
-            if (flag)
+            if (self.slugcatStats.name.value == "QualeRia")
             {
                 // The glow is cleared on death whatever the food level.
                 self.glowing = false;
@@ -140,8 +137,7 @@ namespace QualeRia
         private void Player_AddFood(On.Player.orig_AddFood orig, Player self, int add)
         {
             orig.Invoke(self, add);
-            bool flag = self.slugcatStats.name.value == "QualeRia";
-            if (flag)
+            if (self.slugcatStats.name.value == "QualeRia")
             {
                 // The glow is recomputed only when food is added. More than 5 pips is needed, so 6
                 // glows and 5 does not.
