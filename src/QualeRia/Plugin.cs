@@ -178,17 +178,14 @@ namespace QualeRia
             {
                 string atlasFullName = IO.Path.Combine(AtlasesDirPath, atlasName);
                 // An atlas that is not already registered gives null; this method never loads one.
-                bool flag = Futile.atlasManager.DoesContainAtlas(atlasFullName); // 这句表示 Futile.atlasManager 具象化是否包含叫作 atlasFullName 的内容。
-                FAtlas result;
-                if (flag)
+                if (Futile.atlasManager.DoesContainAtlas(atlasFullName)) // 这句表示 Futile.atlasManager 具象化是否包含叫作 atlasFullName 的内容。
                 {
-                    result = Futile.atlasManager.LoadAtlas(atlasFullName);
+                    return Futile.atlasManager.LoadAtlas(atlasFullName);
                 }
                 else
                 {
-                    result = null; // 否则返回空
+                    return null; // 否则返回空
                 }
-                return result;
             }
             /// <summary>
             /// 加载图集（在Mod初始化时执行）的函数
