@@ -203,13 +203,10 @@ namespace QualeRia
                 // Only the .txt descriptor triggers a load. The matching texture is found by the
                 // shared base name.
                 string[] files = AssetManager.ListDirectory(targetDirPath, false, false, false);
-                string[] array = files;
-                for (int i = 0; i < array.Length; i++)
+                foreach (string file in files)
                 {
-                    string file = array[i];
                     // ToLower lets ".TXT" and other casings count as well.
-                    bool flag = IO.Path.GetExtension(file).ToLower() != ".txt";
-                    if (!flag)
+                    if (IO.Path.GetExtension(file).ToLower() == ".txt")
                     {
                         string atlasName = IO.Path.GetFileNameWithoutExtension(file);
                         string atlasFullName = IO.Path.Combine(targetDirPath, atlasName); // 当同一路径下同时存在贴图文件和描述文件时，可以仅以文件名结尾访问到这些文件
@@ -219,10 +216,8 @@ namespace QualeRia
                 // Subfolders are loaded recursively, and each atlas name keeps its folder path as
                 // a prefix.
                 string[] directories = AssetManager.ListDirectory(targetDirPath, true, false, false);
-                array = directories;
-                for (int i = 0; i < array.Length; i++)
+                foreach (string subdirectory in directories)
                 {
-                    string subdirectory = array[i];
                     LoadAtlases(subdirectory);
                 }
             }
